@@ -198,13 +198,13 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
     private void OnChangedValueDropDownList(IUIObject obj)
     {
         UnityForms.DropDownList dropDownList = obj as UnityForms.DropDownList;
-        this.Sort((NewGuild_Hideout_Dlg.OrderBy)dropDownList.SelectIndex);
+        this.Sort(this.LastOrderBy = (NewGuild_Hideout_Dlg.OrderBy)dropDownList.SelectIndex);
     }
 
     private void ReuseGuildHideout(IUIObject obj, int index)
     {
-        // Indices at or beyond HideoutCount are left untouched.
-        if (index < this.HideoutCount)
+        // Indices at or beyond the rows kept are left untouched.
+        if (index < this.GuildHideouts.Count)
         {
             UnityForms.NewListItem newListItem = new UnityForms.NewListItem(this.GuildHideoutListBox.ColumnNum, true);
             this.SetHideoutComponents(ref newListItem, this.GuildHideouts[index]);
@@ -305,7 +305,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
             // ReuseGuildHideout as the list scrolls.
             this.GuildHideoutListBox.AddReUseScrollDelegate(new EZReUseScrollDelegate(this.ReuseGuildHideout));
             this.GuildHideoutListBox.Clear();
-            for (int i = 0; i < this.HideoutCount; i++)
+            for (int i = 0; i < this.GuildHideouts.Count; i++)
             {
                 if (!this.GuildHideoutListBox.IsReUseListItemsExcced())
                 {
