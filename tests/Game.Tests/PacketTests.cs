@@ -9,8 +9,8 @@ public class PacketTests
 	[Fact]
 	public void ServerPacketsReachTheirHandlerAndOthersReachNone()
 	{
-		byte[] bytes = SendPacket.Pack((int)ePACKET_ID.GS_STORE_INFO_ACK, new GS_STORE_INFO_ACK { bStart = true, bEnd = true, i16BaseCount = 2, i16BuyCount = 1, i16ItemVoucherDataCount = 1 }, new STORE_ITEM_BASE_DATA { i64StoreID = 5 }, new STORE_ITEM_BASE_DATA { i64StoreID = 4 }, new STOREBUYCOUNT_INFO { i64StoreID = 5, i32BuyCount = 3 }, new ITEM_VOUCHER_DATA { i64StoreID = 4, i32ItemNum = 2 });
-		Assert.Equal(bytes.Length - 4, NrReceiveGame.Receive(bytes));
+		object[] records = { new GS_STORE_INFO_ACK { bStart = true, bEnd = true, i16BaseCount = 2, i16BuyCount = 1, i16ItemVoucherDataCount = 1 }, new STORE_ITEM_BASE_DATA { i64StoreID = 5 }, new STORE_ITEM_BASE_DATA { i64StoreID = 4 }, new STOREBUYCOUNT_INFO { i64StoreID = 5, i32BuyCount = 3 }, new ITEM_VOUCHER_DATA { i64StoreID = 4, i32ItemNum = 2 } };
+		Assert.Equal(SendPacket.Pack(0, records).Length - 4, Client.Send(ePACKET_ID.GS_STORE_INFO_ACK, records));
 		StoreManager store = NrTSingleton<StoreManager>.Instance;
 		Assert.Equal(new long[] { 4, 5 }, store.m_kItemMallData.ConvertAll(item => item.i64StoreID));
 		Assert.Equal(3, store.m_kBuyCount[5]);
