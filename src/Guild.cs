@@ -91,8 +91,7 @@ public class BookMarkManager
 	public void WorldMapMove()
 	{
 		Teldetec.Framework.Stage.Scene.CurScene = Teldetec.Framework.Stage.Scene.Type.WORLD;
-		NrTSingleton<WorldCellManager>.Instance.m_iViewPosX = this.POS_X;
-		NrTSingleton<WorldCellManager>.Instance.m_iViewPosY = this.POS_Y;
+		new Hud_Dlg.LeftMenu().MoveWorld();
 	}
 }
 
