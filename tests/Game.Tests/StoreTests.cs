@@ -28,6 +28,11 @@ public class StoreTests
 		Assert.Equal(2, attendance.ATTENDANCE_CHECK_CNT);
 		Assert.Equal(7, attendance.ATTENDANCE_CHECK_CYCLE);
 		Assert.True(attendance.IS_ATTENDANCE_ENABLE);
+		Client.Send(ePACKET_ID.GS_ATTENDANCE_CHECK_ACK, new GS_ATTENDANCE_CHECK_ACK { i16AttendanceCheckCnt = 3 });
+		Assert.Equal(new object[] { (short)3, (short)7, false }, new object[] { attendance.ATTENDANCE_CHECK_CNT, attendance.ATTENDANCE_CHECK_CYCLE, attendance.IS_ATTENDANCE_ENABLE });
+		Client.Send(ePACKET_ID.GS_ATTENDANCE_CHECK_INFO_GET_ACK, new GS_ATTENDANCE_CHECK_INFO_GET_ACK { i32Result = 1, i16AttendanceCheckCnt = 9 });
+		Client.Send(ePACKET_ID.GS_ATTENDANCE_CHECK_INFO_GET_ACK, new GS_ATTENDANCE_CHECK_INFO_GET_ACK { i16AttendanceCheckCnt = 4, i16AttendanceCheckCycle = 30, ui8AttendanceEnable = 1 });
+		Assert.Equal(new object[] { (short)4, (short)30, true }, new object[] { attendance.ATTENDANCE_CHECK_CNT, attendance.ATTENDANCE_CHECK_CYCLE, attendance.IS_ATTENDANCE_ENABLE });
 	}
 
 	[Fact]
