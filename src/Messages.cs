@@ -63,7 +63,7 @@ public class DLG_Notify_Message_mobile : Form
 	public void Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE type, string[] message, int[] value, int[] count, bool b, string s1, string s2, string s3)
 	{
 		this.m_eType = type;
-		this.m_strMessage = System.Array.FindAll(message, m => m != null);
+		this.m_strMessage = message;
 		this.m_i32Value = value;
 		this.m_i32Count = count;
 	}

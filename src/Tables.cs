@@ -89,7 +89,7 @@ public class CTextParser
 		string text = args[0].ToString();
 		for (int i = 1; i + 1 < args.Length; i += 2)
 		{
-			text = text.Replace("{" + args[i] + "}", string.Format("{0}", args[i + 1]));
+			text = text.Replace("{" + args[i] + "}", args[i + 1] is float value ? value.ToString("G7") : string.Format("{0}", args[i + 1]));
 		}
 		target = text;
 	}

@@ -66,12 +66,12 @@ public class ColosseumTests
 	public void StandingShowsRankBattlesRewardAndGenerals()
 	{
 		Colosseum_Main_DLG dlg = ColosseumTests.Open();
-		GS_COLOSSEUM_INFO_GET_ACK info = new GS_COLOSSEUM_INFO_GET_ACK { i32Ranking = 37, i32TotalRanking = 1000, i32BattleCount = 3, i32StaticBattleCount = 3, i32WinCount = 2 };
+		GS_COLOSSEUM_INFO_GET_ACK info = new GS_COLOSSEUM_INFO_GET_ACK { i32Ranking = 13, i32TotalRanking = 1000, i32BattleCount = 3, i32StaticBattleCount = 3, i32WinCount = 2 };
 		info.kGeneralInfo[0] = new COLOSSEUM_GENERAL_DETAIL_INFO { i32GeneralKind = 101, i32GeneralGrade = 3, i32GeneralLevel = 20, i32GeneralBP = 1500 };
 		info.kGeneralInfo[1] = new COLOSSEUM_GENERAL_DETAIL_INFO { i32GeneralKind = 102, i32GeneralBP = 500 };
 		Client.Send(ePACKET_ID.GS_COLOSSEUM_INFO_GET_ACK, info);
 		string[] labels = { "Label_MyRanking", "Label_ChallengeCount", "Label_BT_AP", "Label_WinLoseCount", "La_BpSum", "La_MyGenName_0", "La_MyGenLevel_0" };
-		Assert.Equal(new string[] { "Rank 37 (top 3.7%)", "3/5", "Battles left: 2", "2W 1L (win rate 66%)", "2000", "Aria", "Lv.20" }, labels.Select(name => dlg.GetControl<UILabel>(name).text));
+		Assert.Equal(new string[] { "Rank 13 (top 1.3%)", "3/5", "Battles left: 2", "2W 1L (win rate 66%)", "2000", "Aria", "Lv.20" }, labels.Select(name => dlg.GetControl<UILabel>(name).text));
 		Assert.Equal(new string[] { "Win_I_Star", "Win_I_Star", "Win_I_Star", "Win_I_StarBG", "Win_I_StarBG" }, Enumerable.Range(0, 5).Select(i => dlg.GetControl<UISprite>("DT_MyGen_Star_0_" + i).spriteName));
 		Assert.False(dlg.GetControl<UILabel>("La_MyGenName_2").gameObject.activeSelf);
 		Assert.False(dlg.GetControl<UITextButton>("Button_ChallengeReward").isEnabled);
@@ -92,6 +92,7 @@ public class ColosseumTests
 	public void OpponentsListRankersFirstWithWorshipWhereAllowed()
 	{
 		ColosseumTests.Open();
+		ColosseumTests.Info(0, 0, 0, 0);
 		ColosseumTests.Click("Button_ListRenew");
 		Assert.Equal("You cannot enter the colosseum yet.", Client.LastMessage());
 		ColosseumTests.Info(37, 0, 0, 0);
@@ -99,14 +100,14 @@ public class ColosseumTests
 		ColosseumTests.Click("Button_ListRenew");
 		Assert.Equal("Please wait a moment.", Client.LastMessage());
 		Assert.Single(GameServer.Received, packet => packet.Key == (int)ePACKET_ID.GS_COLOSSEUM_ENEMYINFO_GET_REQ);
-		System.Collections.Generic.List<LoopBaseItem> rows = ColosseumTests.Enemies(3, ColosseumTests.Enemy(21, 1), ColosseumTests.Enemy(22, 2), ColosseumTests.Enemy(500, 3), ColosseumTests.Enemy(41, 40), ColosseumTests.Enemy(35, 35));
-		Assert.Equal(new string[] { "1", "2", "3", "35", "40" }, rows.Select(row => row.Get<UILabel>("Label_Ranking").text));
-		Assert.Equal(new string[] { "E21", "12,345" }, new string[] { rows[0].Get<UILabel>("Label_UserName").text, rows[0].Get<UILabel>("Label_BP").text });
-		Assert.Equal(new bool[] { true, false, false, false, false }, rows.Select(row => row.Get<UITextButton>("Button_Worship").gameObject.activeSelf));
-		Assert.Equal(new string[] { "1", "2" }, new string[] { rows[0].Get<UITextButton>("Button_Worship").text, rows[0].Get<UILabel>("La_WorshipCnt_0").text });
-		Assert.True(rows[1].Get<UILabel>("La_WorshipCnt_1").gameObject.activeSelf);
+		System.Collections.Generic.List<LoopBaseItem> rows = ColosseumTests.Enemies(3, ColosseumTests.Enemy(22, 2), ColosseumTests.Enemy(21, 1), ColosseumTests.Enemy(500, 3), ColosseumTests.Enemy(41, 40), ColosseumTests.Enemy(35, 35));
+		Assert.Equal(new string[] { "2", "1", "3", "35", "40" }, rows.Select(row => row.Get<UILabel>("Label_Ranking").text));
+		Assert.Equal(new string[] { "E21", "12,345" }, new string[] { rows[1].Get<UILabel>("Label_UserName").text, rows[1].Get<UILabel>("Label_BP").text });
+		Assert.Equal(new bool[] { false, true, false, false, false }, rows.Select(row => row.Get<UITextButton>("Button_Worship").gameObject.activeSelf));
+		Assert.Equal(new string[] { "1", "2" }, new string[] { rows[1].Get<UITextButton>("Button_Worship").text, rows[1].Get<UILabel>("La_WorshipCnt_0").text });
+		Assert.True(rows[0].Get<UILabel>("La_WorshipCnt_1").gameObject.activeSelf);
 		Assert.False(rows[3].Get<UILabel>("La_WorshipCnt_1").gameObject.activeSelf);
-		Assert.Equal("bundle/pvp/pvp_mark_1_mobile.assetbundle", rows[0].Get<UITexture>("DT_RankMark").mainTexture.name);
+		Assert.Equal("bundle/pvp/pvp_mark_1_mobile.assetbundle", rows[1].Get<UITexture>("DT_RankMark").mainTexture.name);
 		Assert.Equal("bundle/ui_image/pvp_bg_3_mobile.assetbundle", rows[3].Get<UITexture>("DrawTexture_BG01").mainTexture.name);
 		Assert.False(UIMgr.Instance.Get<Colosseum_Main_DLG>(G_ID.COLOSSEUM_MAIN_DLG).GetControl<UILabel>("Label_NewUserGuide").gameObject.activeSelf);
 		ColosseumTests.Enemies(0);

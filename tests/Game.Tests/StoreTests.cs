@@ -1,3 +1,4 @@
+using System.Linq;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Xunit;
@@ -68,14 +69,15 @@ public class StoreTests
 	[Fact]
 	public void PeriodItemShowsTheProductsVoucherItemsByName()
 	{
-		Client.Send(ePACKET_ID.GS_CASHSTORE_INFO_ACK, new GS_CASHSTORE_INFO_ACK { bStart = true, bEnd = true, i16ItemVoucherDataCount = 3 },
+		Client.Send(ePACKET_ID.GS_CASHSTORE_INFO_ACK, new GS_CASHSTORE_INFO_ACK { bStart = true, bEnd = true, i16ItemVoucherDataCount = 4 },
 			new Protocol.Plugin.Define.ITEM_CASHVOUCHER_DATA { i64IDX = 5, i32ItemUnique = 101, i32ItemNum = 5 },
+			new Protocol.Plugin.Define.ITEM_CASHVOUCHER_DATA { i64IDX = 5 },
 			new Protocol.Plugin.Define.ITEM_CASHVOUCHER_DATA { i64IDX = 5, i32ItemUnique = 202, i32ItemNum = 1 },
 			new Protocol.Plugin.Define.ITEM_CASHVOUCHER_DATA { i64IDX = 6, i32ItemUnique = 700001, i32ItemNum = 100 });
 		UIMgr.Instance.Close(G_ID.DLG_NOTIFY_MESSAGE);
 		Client.Send(ePACKET_ID.GS_BILLING_PERIODITEM_ADD_ACK, new GS_BILLING_PERIODITEM_ADD_ACK { productIDX = 5 });
 		DLG_Notify_Message_mobile dlg = UIMgr.Instance.Get<DLG_Notify_Message_mobile>(G_ID.DLG_NOTIFY_MESSAGE);
-		Assert.Equal(new[] { "Speed Scroll x5", "Gold Pouch x1" }, dlg.m_strMessage);
+		Assert.Equal(new object[] { "Speed Scroll x5", 101, 5, null, 0, 0, "Gold Pouch x1", 202, 1 }, Enumerable.Range(0, 3).SelectMany(i => new object[] { dlg.m_strMessage[i], dlg.m_i32Value[i], dlg.m_i32Count[i] }));
 		Client.Send(ePACKET_ID.GS_BILLING_PERIODITEM_ADD_ACK, new GS_BILLING_PERIODITEM_ADD_ACK { productIDX = 6 });
 		Assert.Equal(new[] { "Gold x100" }, dlg.m_strMessage);
 		Client.Send(ePACKET_ID.GS_BILLING_PERIODITEM_ADD_ACK, new GS_BILLING_PERIODITEM_ADD_ACK { result = 1, productIDX = 5 });
