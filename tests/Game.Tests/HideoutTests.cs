@@ -86,7 +86,9 @@ public class HideoutTests
 		Assert.Equal("Win_B_common03", refresh.Texture);
 		refresh.OnClick();
 		Assert.Single(GameServer.Received);
-		typeof(NewGuild_Hideout_Dlg).GetField("RefreshableTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dlg, System.DateTime.Now.AddSeconds(-1));
+		System.Reflection.FieldInfo refreshableTime = typeof(NewGuild_Hideout_Dlg).GetField("RefreshableTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.InRange(((System.DateTime)refreshableTime.GetValue(dlg) - System.DateTime.Now).TotalSeconds, 9, 11);
+		refreshableTime.SetValue(dlg, System.DateTime.Now);
 		UIMgr.Instance.Update();
 		Assert.True(refresh.controlIsEnabled);
 		Assert.Equal("Win_B_common06", refresh.Texture);
