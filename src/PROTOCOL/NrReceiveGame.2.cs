@@ -641,6 +641,10 @@ namespace PROTOCOL
 					dlg_territoryMain.SetBuildingLevelPanel(packet.i32Cellpos, 0);
 					dlg_territoryMain.Show_Effect_Demolish(packet.i32Cellpos);
 				}
+				else
+				{
+					Common_Building_Manager.Set_BuildingInfo_Delete(packet.i64BuildingID);
+				}
 				// The key is the cell position followed by the effect key, e.g. cell 5 with effect
 				// key "K" gives "5K". It must match the key the effect was added under.
 				string key = string.Format("{0}{1}", packet.i32Cellpos, NrTSingleton<NrEffectPFUnitManager>.Instance.GetEffectKey(47));

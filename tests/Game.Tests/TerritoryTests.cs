@@ -168,5 +168,9 @@ public class TerritoryTests
 		Assert.Equal(0, castle.m_kLevelPanel[8]);
 		Assert.Equal("fx_building_demolish", castle.m_kEffect[8].m_strName);
 		Assert.Equal(300, Common_Building_Manager.m_i32MaximumSoldierCount);
+
+		UIMgr.Instance.Close(G_ID.CASTLE_DLG);
+		Client.Send(ePACKET_ID.GS_BUILDING_DELETE_NFY, new GS_BUILDING_DELETE_NFY { i32Cellpos = 9, i64BuildingID = 810, i32BuildingUnique = 1700 });
+		Assert.False(Common_Building_Manager.m_kBuilding.ContainsKey(810));
 	}
 }
