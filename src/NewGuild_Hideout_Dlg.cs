@@ -389,16 +389,16 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
         switch (order)
         {
             case NewGuild_Hideout_Dlg.OrderBy.ExpireTimeDesc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.ExpireTime.CompareTo(hideout2.ExpireTime));
-                break;
-            case NewGuild_Hideout_Dlg.OrderBy.ExpireTimeAsc:
                 this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.ExpireTime.CompareTo(hideout1.ExpireTime));
                 break;
+            case NewGuild_Hideout_Dlg.OrderBy.ExpireTimeAsc:
+                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.ExpireTime.CompareTo(hideout2.ExpireTime));
+                break;
             case NewGuild_Hideout_Dlg.OrderBy.GradeAsc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.Grade.CompareTo(hideout1.Grade));
+                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.Grade.CompareTo(hideout2.Grade));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.GradeDesc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.Grade.CompareTo(hideout2.Grade));
+                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.Grade.CompareTo(hideout1.Grade));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.DistanceDesc:
                 this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.Distance.CompareTo(hideout1.Distance));

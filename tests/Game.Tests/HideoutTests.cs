@@ -36,7 +36,7 @@ public class HideoutTests
 		Assert.Equal("territory_general_bg", ((UnityEngine.Object)((DrawTexture)dlg.GetControl("DT_PubBG")).Image).name);
 		DropDownList sort = (DropDownList)dlg.GetControl("DDL_Sort");
 		Assert.Equal(8, sort.Items.Count);
-		Assert.Equal("[ffffff] Grade (high first)", sort.Items[2].Columns[0]);
+		Assert.Equal("[ffffff] Grade (low first)", sort.Items[2].Columns[0]);
 		Assert.Equal(0, sort.SelectIndex);
 		Assert.True(((Label)dlg.GetControl("La_ListEmpty")).Visible);
 	}
@@ -50,10 +50,10 @@ public class HideoutTests
 		UIMgr.Instance.Update();
 		Assert.False(LoadingSpin_Dlg.m_bShow);
 		Assert.Equal(2, ((NewListBox)dlg.GetControl("NLB_HideoutList")).Count);
-		Assert.Equal(new string[] { "Iron Fort", "(90, 104)", "10.8 away", "10", "Time over" }, new string[] { Text(dlg, 0, 4), Text(dlg, 0, 6), Text(dlg, 0, 7), Text(dlg, 0, 5), Text(dlg, 0, 2) });
-		Assert.Equal(new string[] { "Bandit Camp", "5.0 away", "Hana" }, new string[] { Text(dlg, 1, 4), Text(dlg, 1, 7), Text(dlg, 1, 8) });
-		Assert.Contains(Text(dlg, 1, 2), new string[] { "00:01:30", "00:01:29" });
-		UIListItemContainer row = (UIListItemContainer)((NewListBox)dlg.GetControl("NLB_HideoutList")).GetItem(1);
+		Assert.Equal(new string[] { "Iron Fort", "(90, 104)", "10.8 away", "10", "Time over" }, new string[] { Text(dlg, 1, 4), Text(dlg, 1, 6), Text(dlg, 1, 7), Text(dlg, 1, 5), Text(dlg, 1, 2) });
+		Assert.Equal(new string[] { "Bandit Camp", "5.0 away", "Hana" }, new string[] { Text(dlg, 0, 4), Text(dlg, 0, 7), Text(dlg, 0, 8) });
+		Assert.Contains(Text(dlg, 0, 2), new string[] { "00:01:30", "00:01:29" });
+		UIListItemContainer row = (UIListItemContainer)((NewListBox)dlg.GetControl("NLB_HideoutList")).GetItem(0);
 		Assert.Equal("UI/Rank_C", ((UIBaseInfoLoder)((DrawTexture)row.GetElement(1)).Image).Material);
 		Assert.Equal("port_901_IMG_47x47", ((UnityEngine.Object)((DrawTexture)row.GetElement(3)).Image).name);
 		Assert.Equal(0.25f, (float)((Label)row.GetElement(10)).Data);
@@ -66,11 +66,11 @@ public class HideoutTests
 	{
 		NewGuild_Hideout_Dlg dlg = HideoutTests.Open();
 		HideoutTests.SendList(HideoutTests.Hideout(30, 50, 101), HideoutTests.Hideout(10, 90, 103), HideoutTests.Hideout(20, 70, 90));
-		Assert.Equal("Old Hut", Text(dlg, 0, 4));
+		Assert.Equal(new string[] { "Bandit Camp", "Iron Fort", "Old Hut" }, new string[] { Text(dlg, 0, 4), Text(dlg, 1, 4), Text(dlg, 2, 4) });
 		((DropDownList)dlg.GetControl("DDL_Sort")).Pick(2);
-		Assert.Equal(new string[] { "Iron Fort", "Bandit Camp", "Old Hut" }, new string[] { Text(dlg, 0, 4), Text(dlg, 1, 4), Text(dlg, 2, 4) });
-		HideoutTests.SendList(HideoutTests.Hideout(30, 50, 101), HideoutTests.Hideout(20, 70, 90));
-		Assert.Equal(new string[] { "Iron Fort", "Old Hut" }, new string[] { Text(dlg, 0, 4), Text(dlg, 1, 4) });
+		Assert.Equal(new string[] { "Old Hut", "Bandit Camp", "Iron Fort" }, new string[] { Text(dlg, 0, 4), Text(dlg, 1, 4), Text(dlg, 2, 4) });
+		HideoutTests.SendList(HideoutTests.Hideout(20, 70, 90), HideoutTests.Hideout(30, 50, 101));
+		Assert.Equal(new string[] { "Old Hut", "Iron Fort" }, new string[] { Text(dlg, 0, 4), Text(dlg, 1, 4) });
 	}
 
 	[Fact]
@@ -119,7 +119,7 @@ public class HideoutTests
 	{
 		NewGuild_Hideout_Dlg dlg = HideoutTests.Open();
 		NewListBox list = (NewListBox)dlg.GetControl("NLB_HideoutList");
-		HideoutTests.SendList(HideoutTests.Hideout(10, 1, 1), HideoutTests.Hideout(10, 2, 1), HideoutTests.Hideout(10, 3, 1), HideoutTests.Hideout(10, 4, 1), HideoutTests.Hideout(10, 5, 1), HideoutTests.Hideout(10, 6, 1), HideoutTests.Hideout(30, 7, 1));
+		HideoutTests.SendList(HideoutTests.Hideout(10, 1, 1), HideoutTests.Hideout(10, 2, 1), HideoutTests.Hideout(10, 3, 1), HideoutTests.Hideout(10, 4, 1), HideoutTests.Hideout(10, 5, 1), HideoutTests.Hideout(10, 6, 1), HideoutTests.Hideout(30, 0, 1));
 		Assert.Equal(list.ReUseCount, list.Count);
 		list.Scroll(6);
 		Assert.Equal("Old Hut", Text(dlg, 0, 4));
