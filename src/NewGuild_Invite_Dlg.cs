@@ -173,6 +173,10 @@ public class NewGuild_Invite_Dlg : Form
 		{
 			_item.Get<UITexture>("DT_Portrait").mainTexture = texture2D;
 		}
+		else
+		{
+			_item.Get<UITexture>("DT_Portrait").mainTexture = null;
+		}
 		NewGuild_Invite_Dlg.cBtnData cBtnData = new NewGuild_Invite_Dlg.cBtnData();
 		cBtnData.i64CharID = nEWGUILD_INVITE_LIST_INFO.i64CID;
 		TKString.CharChar(nEWGUILD_INVITE_LIST_INFO.szCharName, ref cBtnData.szCharName);

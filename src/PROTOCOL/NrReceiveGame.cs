@@ -597,6 +597,7 @@ namespace PROTOCOL
                     return;
 
                 int itemCount = 0;
+                int itemIndex = 0;
                 // The arrays hold 36 slots. A product with more than 36 voucher entries throws
                 // IndexOutOfRangeException in the loop below.
                 int[] reward_count = new int[36];
@@ -614,6 +615,7 @@ namespace PROTOCOL
                     if (item_info[i] > 0)
                     {
                         itemCount++;
+                        itemIndex = i;
                         NrTSingleton<CTextParser>.Instance.ReplaceParam(ref msg[i]
                             , NrTSingleton<TableText>.Instance.GetTextByInterface("268")
                             , "rewardnum", reward_count[i].ToString()
@@ -626,14 +628,15 @@ namespace PROTOCOL
                     return;
 
                 // With more than one valid item the whole 36-slot arrays are passed. Otherwise
-                // only slot 0 is shown, with a count argument of 0.
+                // only the valid item's slot (slot 0 when there is none) is shown, with a count
+                // argument of 0.
                 if (itemCount > 1)
                 {
                     dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.SAME_ICON_COUNT, msg, item_info, reward_count, false, string.Empty, string.Empty, string.Empty);
                 }
                 else
                 {
-                    dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.NORMAL_ICON_COUNT, msg[0], item_info[0], 0, 0, false, string.Empty, string.Empty, string.Empty);
+                    dlg.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.NORMAL_ICON_COUNT, msg[itemIndex], item_info[itemIndex], 0, 0, false, string.Empty, string.Empty, string.Empty);
                 }
             }
             else
