@@ -318,6 +318,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
         }
         else
         {
+            this.GuildHideoutListBox.Clear();
             this.GuildHideoutListEmptyLabel.Visible = true;
         }
     }

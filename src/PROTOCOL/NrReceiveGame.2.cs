@@ -650,8 +650,8 @@ namespace PROTOCOL
 				string key = string.Format("{0}{1}", packet.i32Cellpos, NrTSingleton<NrEffectPFUnitManager>.Instance.GetEffectKey(47));
 				BaseEffectManager.GetInstance().RemoveInstantEffect(key);
 				// The kind comes from the packet, since the building data may already be deleted
-				// above. This kind changes the soldier maximum.
-				if (packet.i32BuildingUnique == 2000)
+				// above. These kinds change the soldier maximum, as in the upgrade paths.
+				if (packet.i32BuildingUnique == 2000 || packet.i32BuildingUnique == 1700)
 				{
 					Common_Building_Manager.UpdateUserBuildingMaximumSoldierCount();
 				}

@@ -59,6 +59,7 @@ public class HideoutTests
 		Assert.Equal(0.25f, (float)((Label)row.GetElement(10)).Data);
 		HideoutTests.SendList();
 		Assert.True(((Label)dlg.GetControl("La_ListEmpty")).Visible);
+		Assert.Equal(0, ((NewListBox)dlg.GetControl("NLB_HideoutList")).Count);
 	}
 
 	[Fact]

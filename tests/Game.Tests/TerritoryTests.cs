@@ -172,5 +172,6 @@ public class TerritoryTests
 		UIMgr.Instance.Close(G_ID.CASTLE_DLG);
 		Client.Send(ePACKET_ID.GS_BUILDING_DELETE_NFY, new GS_BUILDING_DELETE_NFY { i32Cellpos = 9, i64BuildingID = 810, i32BuildingUnique = 1700 });
 		Assert.False(Common_Building_Manager.m_kBuilding.ContainsKey(810));
+		Assert.Equal(0, Common_Building_Manager.m_i32MaximumSoldierCount);
 	}
 }
