@@ -26,9 +26,9 @@ namespace PROTOCOL
 				// scheduled only when the player has the MakeEnd push option on.
 				if (packet.Building.BuildingTime != 0L && System_Config_Dlg.IsSetPushFlag(System_Config_Dlg.PushOption.MakeEnd))
 				{
-					string empty = string.Empty;
+					string pushText = string.Empty;
 					string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("3007");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref pushText, new object[]
 					{
 						textByInterface,
 						"buildname",
@@ -38,12 +38,11 @@ namespace PROTOCOL
 					});
 					// The push is keyed by cell position, which is the key CancelLocalPush uses on
 					// failure and on a gold finish.
-					NrUtil.SendLocalPush(packet.Building.Cellpos, packet.Building.BuildingTime, empty);
+					NrUtil.SendLocalPush(packet.Building.Cellpos, packet.Building.BuildingTime, pushText);
 				}
-				Protocol.Plugin.Define.Building building = packet.Building;
 				Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
 				// The work slot is taken from i32WorkPos in this reply.
-				UserTerritroyManager.Set_TerritoryWork((int)packet.i32WorkPos, building.Cellpos);
+				UserTerritroyManager.Set_TerritoryWork(packet.i32WorkPos, packet.Building.Cellpos);
 				// The dialog is fetched again after the building data is reset.
 				DLG_TerritoryMain dlg_territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.CASTLE_DLG, string.Empty);
 				if (dlg_territoryMain2 != null)
@@ -59,9 +58,9 @@ namespace PROTOCOL
 						dlg_territoryMain2.Show_Effect_LevelUp(packet.Building.Cellpos);
 						dlg_territoryMain2.factoryManager.CheckAndSetFactory(packet.Building);
 					}
-					string empty2 = string.Empty;
+					string message = string.Empty;
 					string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("206");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 					{
 						textByInterface2,
 						"buildname",
@@ -81,7 +80,7 @@ namespace PROTOCOL
 						DLG_Notify_Message_mobile dlg_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
 						if (dlg_Notify_Message_mobile != null)
 						{
-							dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_BUILD_SHORTCUT, empty2, packet.Building.Cellpos, 0, packet.i64WorkGeneralID, false, string.Empty, string.Empty, string.Empty, true, false);
+							dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_BUILD_SHORTCUT, message, packet.Building.Cellpos, 0, packet.i64WorkGeneralID, false, string.Empty, string.Empty, string.Empty, true, false);
 						}
 					}
 					// Cell position 1 is reported as the castle. The event name carries the new
@@ -89,10 +88,10 @@ namespace PROTOCOL
 					// Tapjoy and achievements.
 					if (packet.Building.Cellpos == 1)
 					{
-						string text = string.Format("castle_{0}", packet.Building.Level);
-						IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience(text);
-						AdBrixPluginIOS.FirstTimeExperience(text);
-						NrTSingleton<TapjoyEventManager>.Instance.Placement(text);
+						string eventName = string.Format("castle_{0}", packet.Building.Level);
+						IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience(eventName);
+						AdBrixPluginIOS.FirstTimeExperience(eventName);
+						NrTSingleton<TapjoyEventManager>.Instance.Placement(eventName);
 						NrTSingleton<AchievementManager>.Instance.AchieveCastleLevel(packet.Building.Level);
 					}
 					// These two building kinds change the soldier maximum, so it is recounted
@@ -114,68 +113,60 @@ namespace PROTOCOL
 					// dialog.
 					if (packet.Building.WorkGeneralID > 0L)
 					{
-						DLG_Territory_General_Select dLG_Territory_General_Select = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Territory_General_Select>(G_ID.TERRITORY_GENERAL_SELECT, string.Empty);
-						if (dLG_Territory_General_Select != null)
+						DLG_Territory_General_Select dlg_GeneralSelect = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Territory_General_Select>(G_ID.TERRITORY_GENERAL_SELECT, string.Empty);
+						if (dlg_GeneralSelect != null)
 						{
-							dLG_Territory_General_Select.Set_Data(packet.Building.Cellpos, packet.Building.WorkGeneralID);
+							dlg_GeneralSelect.Set_Data(packet.Building.Cellpos, packet.Building.WorkGeneralID);
 						}
 					}
 				}
 			}
 			else
 			{
-				if (packet.i32Result == 12)
+				if (packet.i32Result == (int)eRESULT.R_FAIL_CELLPOS)
 				{
-					string text2 = string.Empty;
-					text2 = string.Format(" R_FAIL_CELLPOS (임시)", new object[0]);
-					Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+					Main_UI_SystemMessage.ADDMessage(" R_FAIL_CELLPOS (임시)", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 				}
 				else if (packet.i32Result == 9001)
 				{
-					string text3 = string.Empty;
-					text3 = NrTSingleton<TableText>.Instance.GetTextByNotify("741");
-					Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+					Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("741"), SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 				}
-				else if (packet.i32Result == 9011)
+				else if (packet.i32Result == (int)eRESULT.R_FAIL_NOT_ENOUGH_CONDITION)
 				{
-					string text4 = string.Empty;
-					text4 = string.Format(" R_FAIL_NOT_ENOUGH_CONDITION(임시)", new object[0]);
-					Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+					Main_UI_SystemMessage.ADDMessage(" R_FAIL_NOT_ENOUGH_CONDITION(임시)", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 				}
-				else if (packet.i32Result == 6)
+				else if (packet.i32Result == (int)eRESULT.R_FAIL_ITEM)
 				{
-					string text5 = string.Empty;
-					string text6 = NrTSingleton<TableText>.Instance.GetText("Notify", "168");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text5, new object[]
+					string message = string.Empty;
+					string textByNotify = NrTSingleton<TableText>.Instance.GetText("Notify", "168");
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 					{
-						text6,
+						textByNotify,
 						"targetname",
 						Item_Total_Manager.Get_Instance().GetItemNameByItemID(packet.i64ItemUnique)
 					});
-					Main_UI_SystemMessage.ADDMessage(text5, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+					Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 				}
 				else if (packet.i32Result == 9015)
 				{
-					Common_Building_Manager.Not_Enough_VIPTime((int)packet.Building.Building_Unique, (int)packet.Building.Level, packet.errorTime);
+					Common_Building_Manager.Not_Enough_VIPTime((int)packet.Building.Building_Unique, packet.Building.Level, packet.errorTime);
 				}
 				else if (packet.i32Result == 9426)
 				{
-					DLG_Notify_Message_mobile dlg_Notify_Message_mobile2 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
+					DLG_Notify_Message_mobile dlg_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
 					// The dialog is opened either way, but the error text is set only while
 					// STATUS0_DLG is not shown.
-					if (dlg_Notify_Message_mobile2 != null && !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STATUS0_DLG))
+					if (dlg_Notify_Message_mobile != null && !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STATUS0_DLG))
 					{
-						string textByInterface3 = NrTSingleton<TableText>.Instance.GetTextByInterface("3100");
-						dlg_Notify_Message_mobile2.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_ERROR, textByInterface3);
+						dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_ERROR, NrTSingleton<TableText>.Instance.GetTextByInterface("3100"));
 					}
 				}
 				else if (packet.i32Result == 4001)
 				{
-					DLG_Notify_Message_mobile dlg_Notify_Message_mobile3 = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
-					if (dlg_Notify_Message_mobile3 != null && !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STATUS0_DLG))
+					DLG_Notify_Message_mobile dlg_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
+					if (dlg_Notify_Message_mobile != null && !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STATUS0_DLG))
 					{
-						string textByInterface4 = NrTSingleton<TableText>.Instance.GetTextByInterface("1650");
-						dlg_Notify_Message_mobile3.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_ERROR, textByInterface4);
+						dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_ERROR, NrTSingleton<TableText>.Instance.GetTextByInterface("1650"));
 					}
 				}
 				// Every failure cancels the local push for the cell, including result codes that
@@ -198,53 +189,47 @@ namespace PROTOCOL
 				});
 				if (packet.Building.WorkGeneralID > 0L)
 				{
-					DLG_Territory_General_Select dLG_Territory_General_Select = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Territory_General_Select>(G_ID.TERRITORY_GENERAL_SELECT, string.Empty);
-					if (dLG_Territory_General_Select != null)
+					DLG_Territory_General_Select dlg_GeneralSelect = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Territory_General_Select>(G_ID.TERRITORY_GENERAL_SELECT, string.Empty);
+					if (dlg_GeneralSelect != null)
 					{
-						dLG_Territory_General_Select.Set_Data(packet.Building.Cellpos, packet.Building.WorkGeneralID);
+						dlg_GeneralSelect.Set_Data(packet.Building.Cellpos, packet.Building.WorkGeneralID);
 					}
 				}
 			}
 			else
 			{
-				if (packet.i32Result == 12)
+				if (packet.i32Result == (int)eRESULT.R_FAIL_CELLPOS)
 				{
-					string text = string.Empty;
-					text = string.Format(" R_FAIL_CELLPOS", new object[0]);
-					Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+					Main_UI_SystemMessage.ADDMessage(" R_FAIL_CELLPOS", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 				}
 				else if (packet.i32Result != 9001)
 				{
-					if (packet.i32Result == 9011)
+					if (packet.i32Result == (int)eRESULT.R_FAIL_NOT_ENOUGH_CONDITION)
 					{
-						string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("1434");
-						Main_UI_SystemMessage.ADDMessage(textByInterface, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+						Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByInterface("1434"), SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 					}
-					else if (packet.i32Result == 6)
+					else if (packet.i32Result == (int)eRESULT.R_FAIL_ITEM)
 					{
-						string text2 = string.Empty;
-						string text3 = NrTSingleton<TableText>.Instance.GetText("Notify", "168");
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+						string message = string.Empty;
+						string textByNotify = NrTSingleton<TableText>.Instance.GetText("Notify", "168");
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 						{
-							text3,
+							textByNotify,
 							"targetname",
 							Item_Total_Manager.Get_Instance().GetItemNameByItemID(packet.i64ItemUnique)
 						});
-						Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+						Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 					}
-					else if (packet.i32Result == 9008)
+					else if (packet.i32Result == (int)eRESULT.R_FAIL_BUILDING_STATE)
 					{
-						string text4 = string.Empty;
-						text4 = string.Format(" R_FAIL_BUILDING_STATE(임시)", new object[0]);
-						Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+						Main_UI_SystemMessage.ADDMessage(" R_FAIL_BUILDING_STATE(임시)", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 					}
 					else if (packet.i32Result == 9426)
 					{
 						DLG_Notify_Message_mobile dlg_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
 						if (dlg_Notify_Message_mobile != null && !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STATUS0_DLG))
 						{
-							string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("3100");
-							dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_ERROR, textByInterface2);
+							dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_ERROR, NrTSingleton<TableText>.Instance.GetTextByInterface("3100"));
 						}
 					}
 				}
@@ -260,12 +245,11 @@ namespace PROTOCOL
 			Debug.Log(" ============== GS_TERRITORY_GET_SOLDIER_ACK() -> result = " + (eRESULT)packet.i32Result);
 			if (packet.i32Result == 0)
 			{
-				Protocol.Plugin.Define.Building building = packet.Building;
 				Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
 				// Stays 0 when no user character is found, and the message then reports a gain of
 				// 0.
-				int num = 0;
-				string text = Base_Soldier_Manager.Get_Instance().Get_SolName(packet.i32SolKind);
+				int gainNum = 0;
+				string solName = Base_Soldier_Manager.Get_Instance().Get_SolName(packet.i32SolKind);
 				NrCharUser nrCharUser = NrTSingleton<NrCharacterManager>.Instance.GetChar(1) as NrCharUser;
 				if (nrCharUser != null)
 				{
@@ -276,7 +260,7 @@ namespace PROTOCOL
 						// that total minus the count still held locally. It must be taken before
 						// SetCnt overwrites the count, or it would always come out 0. Example: 40
 						// held and 55 reported gives 15.
-						num = packet.i32Sol_Num - nrCharUser.GetPersonInfo().m_kSoldierList.GetSolCount(packet.i32SolKind);
+						gainNum = packet.i32Sol_Num - nrCharUser.GetPersonInfo().m_kSoldierList.GetSolCount(packet.i32SolKind);
 						nrCharUser.GetPersonInfo().m_kSoldierList.SetCnt(packet.i32SolKind, packet.i32Sol_Num);
 					}
 					else
@@ -288,33 +272,33 @@ namespace PROTOCOL
 						nrCharUser.GetPersonInfo().m_kSoldierList.Add(info);
 						// With no earlier entry for this kind, the whole reported count is new and
 						// goes into the message.
-						num = packet.i32Sol_Num;
+						gainNum = packet.i32Sol_Num;
 					}
 				}
-				string text2 = string.Empty;
+				string message = string.Empty;
 				// Function types 3 and 4 use a different message text; every other type uses 207.
-				if (Territory_Total_Manager.Get_Instance().Get_FunctionType((int)building.Building_Unique) == 3 || Territory_Total_Manager.Get_Instance().Get_FunctionType((int)building.Building_Unique) == 4)
+				if (Territory_Total_Manager.Get_Instance().Get_FunctionType((int)packet.Building.Building_Unique) == 3 || Territory_Total_Manager.Get_Instance().Get_FunctionType((int)packet.Building.Building_Unique) == 4)
 				{
 					string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("705");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 					{
 						textByInterface,
 						"solname",
-						text,
+						solName,
 						"solnum",
-						num
+						gainNum
 					});
 				}
 				else
 				{
 					string textByInterface2 = NrTSingleton<TableText>.Instance.GetTextByInterface("207");
-					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text2, new object[]
+					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 					{
 						textByInterface2,
 						"solname",
-						text,
+						solName,
 						"solnum",
-						num
+						gainNum
 					});
 				}
 				DLG_Notify_Message_mobile dlg_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
@@ -322,7 +306,7 @@ namespace PROTOCOL
 				if (dlg_Notify_Message_mobile != null && !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STATUS0_DLG))
 				{
 					// Cell 0 is passed, so this message carries no cell position.
-					dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_WORKING, text2, 0, 0, packet.i64WorkGeneralID, false, string.Empty, string.Empty, string.Empty, true, false);
+					dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_WORKING, message, 0, 0, packet.i64WorkGeneralID, false, string.Empty, string.Empty, string.Empty, true, false);
 				}
 				DLG_TerritoryMain dlg_territoryMain = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.CASTLE_DLG, string.Empty);
 				if (dlg_territoryMain != null)
@@ -343,9 +327,9 @@ namespace PROTOCOL
 						// The moving units are rebuilt from the count of every soldier sharing
 						// this weapon type, not just this kind. This runs after the list above is
 						// updated.
-						Protocol.Plugin.Define.eSOLDIER_WEAPON_TYPE eSOLDIER_WEAPON_TYPE = (Protocol.Plugin.Define.eSOLDIER_WEAPON_TYPE)Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type((int)packet.i32SolKind);
-						int solCountByWeapon = nrSoldierList.GetSolCountByWeapon(eSOLDIER_WEAPON_TYPE);
-						dlg_territoryMain.assemblyAreaManager.GenerateMoveUnit(eSOLDIER_WEAPON_TYPE, solCountByWeapon);
+						Protocol.Plugin.Define.eSOLDIER_WEAPON_TYPE weaponType = (Protocol.Plugin.Define.eSOLDIER_WEAPON_TYPE)Base_Soldier_Manager.Get_Instance().Get_Sol_Weapon_type(packet.i32SolKind);
+						int solCountByWeapon = nrSoldierList.GetSolCountByWeapon(weaponType);
+						dlg_territoryMain.assemblyAreaManager.GenerateMoveUnit(weaponType, solCountByWeapon);
 					}
 				}
 				General_List_Dlg general_List_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<General_List_Dlg>(G_ID.GENERAL_INFO_DLG, string.Empty);
@@ -361,30 +345,23 @@ namespace PROTOCOL
 			}
 			else if (packet.i32Result == 20)
 			{
-				string textByNotify = NrTSingleton<TableText>.Instance.GetTextByNotify("2474");
-				Main_UI_SystemMessage.ADDMessage(textByNotify, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetTextByNotify("2474"), SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
-			else if (packet.i32Result == 12)
+			else if (packet.i32Result == (int)eRESULT.R_FAIL_CELLPOS)
 			{
-				string text3 = string.Empty;
-				text3 = string.Format(" R_FAIL_CELLPOS", new object[0]);
-				Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+				Main_UI_SystemMessage.ADDMessage(" R_FAIL_CELLPOS", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 			}
 			else if (packet.i32Result != 9001)
 			{
 				if (packet.i32Result != 9012)
 				{
-					if (packet.i32Result == 6)
+					if (packet.i32Result == (int)eRESULT.R_FAIL_ITEM)
 					{
-						string text4 = string.Empty;
-						text4 = string.Format(" R_FAIL_ITEM", new object[0]);
-						Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+						Main_UI_SystemMessage.ADDMessage(" R_FAIL_ITEM", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 					}
-					else if (packet.i32Result == 9008)
+					else if (packet.i32Result == (int)eRESULT.R_FAIL_BUILDING_STATE)
 					{
-						string text5 = string.Empty;
-						text5 = string.Format(" R_FAIL_BUILDING_STATE", new object[0]);
-						Main_UI_SystemMessage.ADDMessage(text5, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+						Main_UI_SystemMessage.ADDMessage(" R_FAIL_BUILDING_STATE", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 					}
 				}
 			}
@@ -408,10 +385,10 @@ namespace PROTOCOL
 					// The clip is requested straight from the audio container with an
 					// immediate-play callback instead of through the message handler.
 					TsAudioManager.Instance.AudioContainer.RequestAudioClip("UI_SFX", "DOMESTIC", "CONSCRIPTION_START", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
-					DLG_Territory_General_Select dLG_Territory_General_Select = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Territory_General_Select>(G_ID.TERRITORY_GENERAL_SELECT, string.Empty);
-					if (dLG_Territory_General_Select != null)
+					DLG_Territory_General_Select dlg_GeneralSelect = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Territory_General_Select>(G_ID.TERRITORY_GENERAL_SELECT, string.Empty);
+					if (dlg_GeneralSelect != null)
 					{
-						dLG_Territory_General_Select.Set_Data(packet.i32CellPos, packet.i64GeneralID);
+						dlg_GeneralSelect.Set_Data(packet.i32CellPos, packet.i64GeneralID);
 					}
 				}
 				DLG_CastleWall dlg_CastleWall = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_CastleWall>(G_ID.CASTLE_WALL_DLG, string.Empty);
@@ -434,15 +411,13 @@ namespace PROTOCOL
 			}
 			else
 			{
-				string text = string.Empty;
 				// Any failure shows the raw result code.
-				text = string.Format(" result : {0}", packet.i32Result);
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
-				General_List_Dlg general_List_Dlg2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<General_List_Dlg>(G_ID.GENERAL_INFO_DLG, string.Empty);
-				if (general_List_Dlg2 != null)
+				Main_UI_SystemMessage.ADDMessage(string.Format(" result : {0}", packet.i32Result), SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+				General_List_Dlg general_List_Dlg = MonoBehaviour_Singleton<UIMgr>.Instance.Get<General_List_Dlg>(G_ID.GENERAL_INFO_DLG, string.Empty);
+				if (general_List_Dlg != null)
 				{
 					// The clear button is turned back on after any failure.
-					general_List_Dlg2.SetEnabledClearButton(true);
+					general_List_Dlg.SetEnabledClearButton(true);
 				}
 			}
 		}
@@ -455,7 +430,6 @@ namespace PROTOCOL
 				// A gold finish ends the timed work, so the pending end-of-work push for the cell
 				// is dropped first.
 				NrUtil.CancelLocalPush(packet.Building.Cellpos);
-				Protocol.Plugin.Define.Building building = packet.Building;
 				// The reset uses the reply's building data before the work slot and UI read it.
 				Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
 				// The work slot is updated for any work type, but the castle UI and completion
@@ -480,22 +454,22 @@ namespace PROTOCOL
 					// soldier recount or analytics follows.
 					if (packet.Building.BuildingStatus != 2)
 					{
-						string empty = string.Empty;
+						string message = string.Empty;
 						string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("206");
-						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
+						NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 						{
 							textByInterface,
 							"buildname",
-							Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name((int)building.Building_Unique),
+							Territory_Total_Manager.Get_Instance().Get_Building_Kind_Name((int)packet.Building.Building_Unique),
 							"lv",
-							building.Level
+							packet.Building.Level
 						});
 						if (!MonoBehaviour_Singleton<UIMgr>.Instance.IsVisible(G_ID.CASTLE_QUEST_DLG))
 						{
 							DLG_Notify_Message_mobile dlg_Notify_Message_mobile = MonoBehaviour_Singleton<UIMgr>.Instance.Open<DLG_Notify_Message_mobile>(G_ID.NOTIFY_MESSAGE_MOBILE_DLG, string.Empty);
 							if (dlg_Notify_Message_mobile != null)
 							{
-								dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_BUILD_SHORTCUT, empty, building.Cellpos, 0, packet.i64Work_GeneralID, false, string.Empty, string.Empty, string.Empty, true, false);
+								dlg_Notify_Message_mobile.Set_MessageType(eCOMMON_NOTIFY_MESSAGE_TYPE.eCOMMON_NOTIFY_MESSAGE_TYPE_BUILD_SHORTCUT, message, packet.Building.Cellpos, 0, packet.i64Work_GeneralID, false, string.Empty, string.Empty, string.Empty, true, false);
 							}
 						}
 						GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", new object[]
@@ -510,32 +484,30 @@ namespace PROTOCOL
 						}
 						if (packet.Building.Cellpos == 1)
 						{
-							string text = string.Format("castle_{0}", packet.Building.Level);
-							IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience(text);
-							AdBrixPluginIOS.FirstTimeExperience(text);
-							NrTSingleton<TapjoyEventManager>.Instance.Placement(text);
+							string eventName = string.Format("castle_{0}", packet.Building.Level);
+							IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience(eventName);
+							AdBrixPluginIOS.FirstTimeExperience(eventName);
+							NrTSingleton<TapjoyEventManager>.Instance.Placement(eventName);
 							NrTSingleton<AchievementManager>.Instance.AchieveCastleLevel(packet.Building.Level);
 						}
 					}
 				}
 			}
-			else if (packet.i32Result == 12)
+			else if (packet.i32Result == (int)eRESULT.R_FAIL_CELLPOS)
 			{
-				string text2 = string.Empty;
-				text2 = string.Format("R_FAIL_CELLPOS", new object[0]);
-				Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
+				Main_UI_SystemMessage.ADDMessage("R_FAIL_CELLPOS", SYSTEM_MESSAGE_TYPE.EVENT_SYSTEM_MSG);
 			}
-			else if (packet.i32Result == 6)
+			else if (packet.i32Result == (int)eRESULT.R_FAIL_ITEM)
 			{
-				string text3 = string.Empty;
-				string text4 = NrTSingleton<TableText>.Instance.GetText("Notify", "168");
-				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text3, new object[]
+				string message = string.Empty;
+				string textByNotify = NrTSingleton<TableText>.Instance.GetText("Notify", "168");
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref message, new object[]
 				{
-					text4,
+					textByNotify,
 					"targetname",
 					Item_Total_Manager.Get_Instance().GetItemNameByItemID(700001L)
 				});
-				Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage(message, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
 		}
 
@@ -566,7 +538,7 @@ namespace PROTOCOL
 			if (packet.i32Result == 0)
 			{
 				Common_Building_Manager.Set_BuildingInfo_Reset(packet.Building);
-				UserTerritroyManager.Set_TerritoryWork((int)packet.i32Work_Type, packet.Building.Cellpos);
+				UserTerritroyManager.Set_TerritoryWork(packet.i32Work_Type, packet.Building.Cellpos);
 				// On success only the data and work slot change here. Removal and the demolish
 				// effect arrive with GS_BUILDING_DELETE_NFY.
 				GameMessage.MsgHandler.Handle("Sound_RequestAudioClipImmedatePlay", new object[]
@@ -578,33 +550,23 @@ namespace PROTOCOL
 			}
 			else if (packet.i32Result == 17)
 			{
-				string text = string.Empty;
-				text = NrTSingleton<TableText>.Instance.GetText("Notify", "2447");
-				Main_UI_SystemMessage.ADDMessage(text, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetText("Notify", "2447"), SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
-			else if (packet.i32Result == 6)
+			else if (packet.i32Result == (int)eRESULT.R_FAIL_ITEM)
 			{
-				string text2 = string.Empty;
-				text2 = NrTSingleton<TableText>.Instance.GetText("Notify", "794");
-				Main_UI_SystemMessage.ADDMessage(text2, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetText("Notify", "794"), SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
 			else if (packet.i32Result == 4001)
 			{
-				string text3 = string.Empty;
-				text3 = NrTSingleton<TableText>.Instance.GetText("Notify", "2020");
-				Main_UI_SystemMessage.ADDMessage(text3, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetText("Notify", "2020"), SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
-			else if (packet.i32Result == 9013)
+			else if (packet.i32Result == (int)eRESULT.R_FAIL_NOT_DELETE_BUILDING)
 			{
-				string text4 = string.Empty;
-				text4 = string.Format("R_FAIL_NOT_DELETE_BUILDING", new object[0]);
-				Main_UI_SystemMessage.ADDMessage(text4, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage("R_FAIL_NOT_DELETE_BUILDING", SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
-			else if (packet.i32Result == 12)
+			else if (packet.i32Result == (int)eRESULT.R_FAIL_CELLPOS)
 			{
-				string text5 = string.Empty;
-				text5 = string.Format("R_FAIL_CELLPOS", new object[0]);
-				Main_UI_SystemMessage.ADDMessage(text5, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage("R_FAIL_CELLPOS", SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 				// On a cell error the button functions for that cell are rebuilt.
 				DLG_TerritoryMain dlg_territoryMain2 = MonoBehaviour_Singleton<UIMgr>.Instance.Get<DLG_TerritoryMain>(G_ID.CASTLE_DLG, string.Empty);
 				if (dlg_territoryMain2 != null)
@@ -614,13 +576,11 @@ namespace PROTOCOL
 			}
 			else if (packet.i32Result == 9015)
 			{
-				Common_Building_Manager.Not_Enough_VIPTime((int)packet.Building.Building_Unique, (int)packet.Building.Level, packet.errorTime);
+				Common_Building_Manager.Not_Enough_VIPTime((int)packet.Building.Building_Unique, packet.Building.Level, packet.errorTime);
 			}
 			else if (packet.i32Result == 9001)
 			{
-				string text6 = string.Empty;
-				text6 = NrTSingleton<TableText>.Instance.GetText("Interface", "1295");
-				Main_UI_SystemMessage.ADDMessage(text6, SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<TableText>.Instance.GetText("Interface", "1295"), SYSTEM_MESSAGE_TYPE.BOTTOM_SYSTEM);
 			}
 		}
 
