@@ -53,8 +53,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
     }
 
     /// <summary>
-    /// Element indices inside a list row. SetHideoutComponents and
-    /// UpdateHideoutExposureTimeComponents use the same numbers as literals. 9 has no entry.
+    /// Element indices inside a list row. 9 has no entry.
     /// </summary>
     private enum HideoutComponent
     {
@@ -111,7 +110,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
         }
         else
         {
-            TsLog.LogWarning("territory_general_bg.png load fail~~!!!", new object[0]);
+            TsLog.LogWarning("territory_general_bg.png load fail~~!!!");
         }
         UnityForms.Button button = base.GetControl("BT_Close") as UnityForms.Button;
         button.Click = new EZValueChangedDelegate(this.OnClickClose);
@@ -129,7 +128,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
         this.HideoutDropDownList.SetViewArea(8);
         this.HideoutDropDownList.Clear();
         // Item i becomes OrderBy value i, so the eight labels must stay in enum order.
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)NewGuild_Hideout_Dlg.OrderBy.Count; i++)
         {
             string text = string.Empty;
             switch (i)
@@ -188,9 +187,9 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
         // example, a click at 12:00:00 leaves the button disabled until the first frame after
         // 12:00:10.
         PROTOCOL.GAME.C2GS_GUILD_HIDEOUT_LIST_GET_REQ cS_GUILD_HIDEOUT_LIST_GET_REQ = new PROTOCOL.GAME.C2GS_GUILD_HIDEOUT_LIST_GET_REQ();
-        PROTOCOL.SendPacket.GetInstance().SendObject(200157, cS_GUILD_HIDEOUT_LIST_GET_REQ);
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.C2GS_GUILD_HIDEOUT_LIST_GET_REQ, cS_GUILD_HIDEOUT_LIST_GET_REQ);
         LoadingSpin_Dlg.Show_LoadingSpin(true);
-        this.RefreshableTime = System.DateTime.Now.AddSeconds(10.0);
+        this.RefreshableTime = System.DateTime.Now.AddSeconds(REFRESH_INTERVAL_TIME);
         this.RefreshButton.SetEnabled(false);
         this.RefreshButton.SetTexture("Win_B_common03");
     }
@@ -260,7 +259,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
                 guildHideoutInfo.EnemyBossCharKind = (int)worldHideout.EnemyBossCharKind;
                 guildHideoutInfo.HideoutName = worldHideout.GetName();
                 // A fraction of max HP. For example, 300 remaining of 1200 gives 0.25.
-                guildHideoutInfo.HpGauge = (float)guildHideouts[i].RemainedHp / (float)worldHideout.MaxHp;
+                guildHideoutInfo.HpGauge = (float)guildHideouts[i].RemainedHp / worldHideout.MaxHp;
                 guildHideoutInfo.Position = new CELL_POS();
                 guildHideoutInfo.Position.m_iPosX = guildHideouts[i].PosX;
                 guildHideoutInfo.Position.m_iPosY = guildHideouts[i].PosY;
@@ -325,22 +324,22 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
 
     private void SetHideoutComponents(ref UnityForms.NewListItem item, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout)
     {
-        item.SetListItemData(1, this.GetRankImage(hideout.Grade), null, null);
+        item.SetListItemData((int)HideoutComponent.GradeImage, this.GetRankImage(hideout.Grade), null, null);
         UnityEngine.Texture2D texture2D = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(hideout.EnemyBossCharKind, eCHAR_IMG_TYPE.IMG_47x47);
         if (texture2D != null)
         {
-            item.SetListItemData(3, texture2D, null, null);
+            item.SetListItemData((int)HideoutComponent.EnemyFaceImage, texture2D, null, null);
         }
         // The countdown text starts empty. ExpireTime is kept as element data for the per-frame
         // update.
-        item.SetListItemData(2, string.Empty, hideout.ExpireTime, null);
-        item.SetListItemData(4, hideout.HideoutName, null, null);
-        item.SetListItemData(6, hideout.LocationText, null, null);
-        item.SetListItemData(7, hideout.DistanceText, null, null);
-        item.SetListItemData(5, hideout.NeedAp.ToString(), null, null);
-        item.SetListItemData(8, hideout.DiscoverName, null, null);
-        item.SetListItemData(10, hideout.HpGauge, null);
-        item.SetListItemData(11, hideout.Position, new EZValueChangedDelegate(this.OnClickGoToHideout));
+        item.SetListItemData((int)HideoutComponent.ExposureTimeLabel, string.Empty, hideout.ExpireTime, null);
+        item.SetListItemData((int)HideoutComponent.HideoutNameLabel, hideout.HideoutName, null, null);
+        item.SetListItemData((int)HideoutComponent.LocationTextLabel, hideout.LocationText, null, null);
+        item.SetListItemData((int)HideoutComponent.DistanceTextLabel, hideout.DistanceText, null, null);
+        item.SetListItemData((int)HideoutComponent.NeedApTextLabel, hideout.NeedAp.ToString(), null, null);
+        item.SetListItemData((int)HideoutComponent.DiscoverNameLabel, hideout.DiscoverName, null, null);
+        item.SetListItemData((int)HideoutComponent.HpProgressBar, hideout.HpGauge, null);
+        item.SetListItemData((int)HideoutComponent.GotoHideoutButton, hideout.Position, new EZValueChangedDelegate(this.OnClickGoToHideout));
         // Row data is the "already marked expired" flag that UpdateHideoutExposureTimeComponents
         // reads and sets.
         item.Data = false;
@@ -350,12 +349,12 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
     {
         for (int i = 0; i < this.GuildHideoutListBox.Count; i++)
         {
-            UIListItemContainer uIListItemContainer = this.GuildHideoutListBox.GetItem(i) as UIListItemContainer;
-            if (uIListItemContainer != null)
+            UIListItemContainer itemContainer = this.GuildHideoutListBox.GetItem(i) as UIListItemContainer;
+            if (itemContainer != null)
             {
                 // Both casts assume every row was built by SetHideoutComponents.
-                bool isTimeOver = (bool)uIListItemContainer.Data;
-                UnityForms.Label label = uIListItemContainer.GetElement(2) as UnityForms.Label;
+                bool isTimeOver = (bool)itemContainer.Data;
+                UnityForms.Label label = itemContainer.GetElement((int)HideoutComponent.ExposureTimeLabel) as UnityForms.Label;
                 long expireTime = (long)label.Data;
                 long remainTime = expireTime - Plugin_Common.GetCurTime();
                 // Zero remaining counts as expired.
@@ -366,7 +365,7 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
                 else if (!isTimeOver)
                 {
                     label.Text = this.TimeOverText;
-                    uIListItemContainer.Data = true;
+                    itemContainer.Data = true;
                 }
             }
         }
@@ -390,28 +389,28 @@ public class NewGuild_Hideout_Dlg : UnityForms.EzForm
         switch (order)
         {
             case NewGuild_Hideout_Dlg.OrderBy.ExpireTimeDesc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.ExpireTime.CompareTo(hideout1.ExpireTime));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout2.ExpireTime.CompareTo(hideout1.ExpireTime));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.ExpireTimeAsc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.ExpireTime.CompareTo(hideout2.ExpireTime));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout1.ExpireTime.CompareTo(hideout2.ExpireTime));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.GradeAsc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.Grade.CompareTo(hideout2.Grade));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout1.Grade.CompareTo(hideout2.Grade));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.GradeDesc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.Grade.CompareTo(hideout1.Grade));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout2.Grade.CompareTo(hideout1.Grade));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.DistanceDesc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.Distance.CompareTo(hideout1.Distance));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout2.Distance.CompareTo(hideout1.Distance));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.DistanceAsc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.Distance.CompareTo(hideout2.Distance));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout1.Distance.CompareTo(hideout2.Distance));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.NeedApDesc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout2.NeedAp.CompareTo(hideout1.NeedAp));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout2.NeedAp.CompareTo(hideout1.NeedAp));
                 break;
             case NewGuild_Hideout_Dlg.OrderBy.NeedApAsc:
-                this.GuildHideouts.Sort((NewGuild_Hideout_Dlg.GuildHideoutInfo hideout1, NewGuild_Hideout_Dlg.GuildHideoutInfo hideout2) => hideout1.NeedAp.CompareTo(hideout2.NeedAp));
+                this.GuildHideouts.Sort((hideout1, hideout2) => hideout1.NeedAp.CompareTo(hideout2.NeedAp));
                 break;
         }
         this.RefreshHideoutList();

@@ -89,12 +89,7 @@ namespace PROTOCOL
 
 		public void SendObject(GAME.ID.ePACKET_ID id, object packet)
 		{
-			this.SendObject((int)id, packet);
-		}
-
-		public void SendObject(int id, object packet)
-		{
-			this.Connection(SendPacket.Pack(id, packet));
+			this.Connection(SendPacket.Pack((int)id, packet));
 		}
 
 		/// <summary>
