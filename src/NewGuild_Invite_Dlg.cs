@@ -131,57 +131,50 @@ public class NewGuild_Invite_Dlg : Form
 
 	private void SetInviteInfo(LoopBaseItem _item, object _data)
 	{
-		Protocol.Plugin.Define.NEWGUILD_INVITE_LIST_INFO nEWGUILD_INVITE_LIST_INFO = (Protocol.Plugin.Define.NEWGUILD_INVITE_LIST_INFO)_data;
-		string text = string.Format("{0}", TKString.NEWString(nEWGUILD_INVITE_LIST_INFO.szCharName));
+		Protocol.Plugin.Define.NEWGUILD_INVITE_LIST_INFO inviteInfo = (Protocol.Plugin.Define.NEWGUILD_INVITE_LIST_INFO)_data;
+		string charName = TKString.NEWString(inviteInfo.szCharName);
 		// N0 adds group separators and no decimals. For example, 1234567 becomes "1,234,567" in an
 		// en-US culture.
-		string text2 = string.Format("{0:N0}", nEWGUILD_INVITE_LIST_INFO.i64MilitaryPoint);
-		string text3 = string.Format("{0:N0}", nEWGUILD_INVITE_LIST_INFO.i32GovernmentLevel);
+		string militaryPointText = string.Format("{0:N0}", inviteInfo.i64MilitaryPoint);
+		string levelText = string.Format("{0:N0}", inviteInfo.i32GovernmentLevel);
 		string textByInterface = NrTSingleton<TableText>.Instance.GetTextByInterface("2200");
-		UILabel uILabel = _item.Get<UILabel>("La_PlayerName");
-		UILabel uILabel2 = _item.Get<UILabel>("La_PlayerName_MG");
-		UISprite uISprite = _item.Get<UISprite>("DT_MG");
+		UILabel nameLabel = _item.Get<UILabel>("La_PlayerName");
+		UILabel mgNameLabel = _item.Get<UILabel>("La_PlayerName_MG");
+		UISprite mgSprite = _item.Get<UISprite>("DT_MG");
 		// Job holders show a coloured name in the MG label with a grade icon. Everyone else uses
 		// the plain label. The unused label is blanked so a reused row shows only one name.
-		if (NrTSingleton<MGMGManager>.Instance.HasJob(nEWGUILD_INVITE_LIST_INFO.i16JobID, nEWGUILD_INVITE_LIST_INFO.i64CID))
+		if (NrTSingleton<MGMGManager>.Instance.HasJob(inviteInfo.i16JobID, inviteInfo.i64CID))
 		{
-			text = NrTSingleton<MGMGManager>.Instance.GetJobAndCharNameWithColor(nEWGUILD_INVITE_LIST_INFO.i64CID, text, nEWGUILD_INVITE_LIST_INFO.i16JobID, false);
-			uILabel.text = string.Empty;
-			uILabel2.text = text;
-			uISprite.gameObject.SetActive(true);
-			uISprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(nEWGUILD_INVITE_LIST_INFO.i16JobID, nEWGUILD_INVITE_LIST_INFO.i64CID);
+			charName = NrTSingleton<MGMGManager>.Instance.GetJobAndCharNameWithColor(inviteInfo.i64CID, charName, inviteInfo.i16JobID, false);
+			nameLabel.text = string.Empty;
+			mgNameLabel.text = charName;
+			mgSprite.gameObject.SetActive(true);
+			mgSprite.spriteName = NrTSingleton<MGMGManager>.Instance.GetJobGradeTextureNameByUnique(inviteInfo.i16JobID, inviteInfo.i64CID);
 		}
 		else
 		{
-			uILabel.text = text;
-			uILabel2.text = string.Empty;
-			uISprite.gameObject.SetActive(false);
+			nameLabel.text = charName;
+			mgNameLabel.text = string.Empty;
+			mgSprite.gameObject.SetActive(false);
 		}
-		_item.Get<UILabel>("La_Player_Power").text = text2;
-		_item.Get<UILabel>("La_UserLv").text = text3;
+		_item.Get<UILabel>("La_Player_Power").text = militaryPointText;
+		_item.Get<UILabel>("La_UserLv").text = levelText;
 		UnityEngine.Texture2D texture2D = null;
 		// A portrait kind of 0 or less falls back to the nation's general portrait.
-		if (nEWGUILD_INVITE_LIST_INFO.i32PortraitKind > 0)
+		if (inviteInfo.i32PortraitKind > 0)
 		{
-			texture2D = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(nEWGUILD_INVITE_LIST_INFO.i32PortraitKind, eCHAR_IMG_TYPE.IMG_47x47);
+			texture2D = NrTSingleton<NrCharKindInfoManager>.Instance.Get_Portrait(inviteInfo.i32PortraitKind, eCHAR_IMG_TYPE.IMG_47x47);
 		}
 		else
 		{
-			texture2D = global::Common_General.GetNationGeneralPortrait((Protocol.Plugin.Define.eCOUNTRY)nEWGUILD_INVITE_LIST_INFO.byCountry);
+			texture2D = Common_General.GetNationGeneralPortrait((Protocol.Plugin.Define.eCOUNTRY)inviteInfo.byCountry);
 		}
-		if (texture2D != null)
-		{
-			_item.Get<UITexture>("DT_Portrait").mainTexture = texture2D;
-		}
-		else
-		{
-			_item.Get<UITexture>("DT_Portrait").mainTexture = null;
-		}
+		_item.Get<UITexture>("DT_Portrait").mainTexture = texture2D;
 		NewGuild_Invite_Dlg.cBtnData cBtnData = new NewGuild_Invite_Dlg.cBtnData();
-		cBtnData.i64CharID = nEWGUILD_INVITE_LIST_INFO.i64CID;
-		TKString.CharChar(nEWGUILD_INVITE_LIST_INFO.szCharName, ref cBtnData.szCharName);
-		UITextButton uITextButton = _item.Get<UITextButton>("BT_Invite", cBtnData, new System.Action<UITextButton>(this.OnClick_Invite));
-		uITextButton.Init_Label(textByInterface, 0);
+		cBtnData.i64CharID = inviteInfo.i64CID;
+		TKString.CharChar(inviteInfo.szCharName, ref cBtnData.szCharName);
+		UITextButton inviteButton = _item.Get<UITextButton>("BT_Invite", cBtnData, new System.Action<UITextButton>(this.OnClick_Invite));
+		inviteButton.Init_Label(textByInterface, 0);
 	}
 
 	/// <summary>
@@ -213,9 +206,9 @@ public class NewGuild_Invite_Dlg : Form
 		{
 			return;
 		}
-		PROTOCOL.GS_NEWGUILD_INVITE_SEARCH_REQ gS_NEWGUILD_INVITE_SEARCH_REQ = new PROTOCOL.GS_NEWGUILD_INVITE_SEARCH_REQ();
-		TKString.StringChar(value, ref gS_NEWGUILD_INVITE_SEARCH_REQ.szCharName);
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_INVITE_SEARCH_REQ, gS_NEWGUILD_INVITE_SEARCH_REQ);
+		PROTOCOL.GS_NEWGUILD_INVITE_SEARCH_REQ searchReq = new PROTOCOL.GS_NEWGUILD_INVITE_SEARCH_REQ();
+		TKString.StringChar(value, ref searchReq.szCharName);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_INVITE_SEARCH_REQ, searchReq);
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
 	}
 
@@ -227,10 +220,10 @@ public class NewGuild_Invite_Dlg : Form
 		{
 			return;
 		}
-		PROTOCOL.GS_NEWGUILD_INVITE_REQ gS_NEWGUILD_INVITE_REQ = new PROTOCOL.GS_NEWGUILD_INVITE_REQ();
-		gS_NEWGUILD_INVITE_REQ.i64TargetCID = cBtnData.i64CharID;
-		TKString.CharChar(cBtnData.szCharName, ref gS_NEWGUILD_INVITE_REQ.szCharName);
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_INVITE_REQ, gS_NEWGUILD_INVITE_REQ);
+		PROTOCOL.GS_NEWGUILD_INVITE_REQ inviteReq = new PROTOCOL.GS_NEWGUILD_INVITE_REQ();
+		inviteReq.i64TargetCID = cBtnData.i64CharID;
+		TKString.CharChar(cBtnData.szCharName, ref inviteReq.szCharName);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.ePACKET_ID.GS_NEWGUILD_INVITE_REQ, inviteReq);
 		LoadingSpin_Dlg.Show_LoadingSpin(true);
 	}
 }

@@ -5,7 +5,7 @@
 public class NewGuild_Mail_Dlg : Form
 {
 	/// <summary>
-	/// Matches the characterLimit literal set on m_TA_Text.
+	/// The characterLimit set on m_TA_Text.
 	/// </summary>
 	private const int MAX_CONTENT_VALUE = 127;
 
@@ -21,7 +21,7 @@ public class NewGuild_Mail_Dlg : Form
 		this.m_BT_Finish = base.GetControl<UITextButton>("BT_Finish");
 		this.m_TA_Text = base.GetControl<UIInput>("TA_Text");
 		// Input is capped at 127 characters.
-		this.m_TA_Text.characterLimit = 127;
+		this.m_TA_Text.characterLimit = MAX_CONTENT_VALUE;
 		this.Bind_Event();
 	}
 
@@ -59,13 +59,13 @@ public class NewGuild_Mail_Dlg : Form
 
 	private void OnClick_Close(UITextButton obj)
 	{
-		TsLog.LogError("OnClick_Close", new object[0]);
+		TsLog.LogError("OnClick_Close");
 		this.Close();
 	}
 
 	private void OnClick_SendGuildMail(UITextButton obj)
 	{
-		TsLog.LogError("OnClick_SendGuildMail", new object[0]);
+		TsLog.LogError("OnClick_SendGuildMail");
 		// Sends the text as typed, including an empty one. The dialog is not closed here.
 		NrTSingleton<MailBoxManager>.Instance.Send_GS_NEWGUILD_MAILBOX_SEND_REQ(this.m_TA_Text.value);
 	}
