@@ -422,7 +422,7 @@ public class Colosseum_Main_DLG : Form
 		// widgets.
 		for( int i=0; i<5; ++i )
 		{
-			COLOSSEUM_GENERAL_DETAIL_INFO pkInfo = NrTSingleton<ColosseumManager>.Instance.GetGeneralInfo( i ) as COLOSSEUM_GENERAL_DETAIL_INFO;
+			COLOSSEUM_GENERAL_DETAIL_INFO pkInfo = NrTSingleton<ColosseumManager>.Instance.GetGeneralInfo( i );
 			UIInfoLayer1.MyGeneralInfo[i].SetGeneralInfo( pkInfo );
 			if( !IS.Null(pkInfo) )
 				nBPSum += pkInfo.i32GeneralBP;

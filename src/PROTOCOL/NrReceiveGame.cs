@@ -164,7 +164,6 @@ namespace PROTOCOL
         {
 
             DateTime receiveTime = new DateTime();
-            receiveTime = new DateTime();
 
             // The epoch base is 09:00, not midnight. DateTime.Now is local time, so the result is
             // exact only when the device's local offset from UTC is nine hours.
@@ -175,7 +174,7 @@ namespace PROTOCOL
             // 10,000,000 ticks make one second, and integer division truncates toward zero. For
             // example, 90.7 s left gives 90, and a due time 90.7 s past gives -90. The result is
             // negative once the due time has passed.
-            long remainTime = (afterTime.Ticks - receiveTime.Ticks) / 10000000;
+            long remainTime = (afterTime.Ticks - receiveTime.Ticks) / TimeSpan.TicksPerSecond;
             return remainTime;
         }
 
@@ -195,7 +194,7 @@ namespace PROTOCOL
                 AttendanceCheckInfoManager.GetInstance().ATTENDANCE_CHECK_CNT = kPacket.i16AttendanceCheckCnt;
                 AttendanceCheckInfoManager.GetInstance().ATTENDANCE_CHECK_CYCLE = kPacket.i16AttendanceCheckCycle;
                 // Any value other than 1 reads as disabled.
-                AttendanceCheckInfoManager.GetInstance().IS_ATTENDANCE_ENABLE = (kPacket.ui8AttendanceEnable == 1) ? true : false;
+                AttendanceCheckInfoManager.GetInstance().IS_ATTENDANCE_ENABLE = kPacket.ui8AttendanceEnable == 1;
 
                 if( NrTSingleton<UnityForms.FormsManager>.Instance.IsShow( G_ID.GM_ATTENDANCE_DLG ) == true )
                 {
@@ -212,7 +211,7 @@ namespace PROTOCOL
             {
                 AttendanceCheckInfoManager.GetInstance().ATTENDANCE_CHECK_CNT = kPacket.i16AttendanceCheckCnt;
                 AttendanceCheckInfoManager.GetInstance().ATTENDANCE_CHECK_CYCLE = kPacket.i16AttendanceCheckCycle;
-                AttendanceCheckInfoManager.GetInstance().IS_ATTENDANCE_ENABLE = (kPacket.ui8AttendanceEnable == 1) ? true : false;
+                AttendanceCheckInfoManager.GetInstance().IS_ATTENDANCE_ENABLE = kPacket.ui8AttendanceEnable == 1;
 
                 // Attendance records follow the header in the same stream, so exactly
                 // i16AttendanceCheckMax of them must be read. They are read only when the result
@@ -232,7 +231,7 @@ namespace PROTOCOL
             {
                 AttendanceCheckInfoManager.GetInstance().ATTENDANCE_CHECK_CNT = kPacket.i16AttendanceCheckCnt;
                 // This ack updates the count and the enable flag but leaves the cycle as it was.
-                AttendanceCheckInfoManager.GetInstance().IS_ATTENDANCE_ENABLE = (kPacket.ui8AttendanceEnable == 1) ? true : false;
+                AttendanceCheckInfoManager.GetInstance().IS_ATTENDANCE_ENABLE = kPacket.ui8AttendanceEnable == 1;
 
                 if( NrTSingleton<UnityForms.FormsManager>.Instance.IsShow( G_ID.GM_ATTENDANCE_DLG ) == true )
                 {
@@ -838,7 +837,7 @@ namespace PROTOCOL
             pChallengeInfo.SetInitializeTime(kPacket.dailyInitializedTime, kPacket.monthlyInitializedTime, kPacket.weeklyInitializedTime);
 
             // 챌린지 정보
-            int nChallengeNum = (int)kPacket.challengeTotalNum;
+            int nChallengeNum = kPacket.challengeTotalNum;
             if (0 < nChallengeNum)
             {
                 pChallengeInfo.Init();
@@ -853,7 +852,7 @@ namespace PROTOCOL
             }
 
             // 개인 업적 정보
-            int nAchieveGroupNum = (int)kPacket.achieveGroupNum;
+            int nAchieveGroupNum = kPacket.achieveGroupNum;
             // Achievement groups are never cleared here. Each received record goes to
             // SetUserChallengeCompleteInfo on top of existing data, and these records follow the
             // challenge records in the stream.
